@@ -632,11 +632,12 @@ public class GameControl : MonoBehaviour {
         StartCoroutine("_BurnEnd");
     }
     /// <summary>
-    /// Burned stays true for 1.5 scaled seconds after BurnEnd is called.
+    /// Burned stays true for 1.5 scaled seconds after BurnEnd is called; then the fire wall lowers.
     /// </summary>
     IEnumerator _BurnEnd()
     {
         yield return new WaitForSeconds(1.5f);
         Burned = false;
+        GameObject.Find("FireWall").SendMessage("FireDown");
     }
 }

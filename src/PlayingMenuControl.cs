@@ -83,8 +83,8 @@ public class PlayingMenuControl : MonoBehaviour {
         ShopMenuPanel.alpha = 0;
         ShopKeeper.SetActive(false);
         GameOverMenuPanel.alpha = 1;
-        GameObject.FindGameObjectWithTag("CurrentScore").GetComponent<UIPanel>().alpha = 0;
-        GameObject.FindGameObjectWithTag("BestScore").GetComponent<UIPanel>().alpha = 0;
+        GameObject.FindGameObjectWithTag("CurrentScore").GetComponent<UIPanel>().alpha = 1;
+        GameObject.FindGameObjectWithTag("BestScore").GetComponent<UIPanel>().alpha = 1;
     }
     public void MoreGameBtnDown()
     {
