@@ -19,7 +19,7 @@ public class PointCloudGesture
 public class PointCloudRecognizer : MonoBehaviour
 {
 	const int Samples = 32;
-	public float MaxDistance = 8f;
+	public float MaxDistance = 1f;
 	public List<PointCloudGestureTemplate> Templates = new List<PointCloudGestureTemplate>();
 	readonly List<Vector2> stroke = new List<Vector2>();
 
