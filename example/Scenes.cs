@@ -98,8 +98,9 @@ public static class Scenes
 		game.Blend = blend;
 
 		GameObject background = Make("Background");
-		GameObject tile = Tile(background, 0, true);
-		tile.GetComponent<HorizontalScroll>().PrefabSprite = Tile(null, 0, false);
+		GameObject tilePrefab = Tile(null, 0, false);
+		tilePrefab.GetComponent<HorizontalScroll>().PrefabSprite = tilePrefab;
+		Tile(background, 0, true).GetComponent<HorizontalScroll>().PrefabSprite = tilePrefab;
 
 		// The wizard and its four animations of six frames each.
 		GameObject wizard = Make("Wizard", ui, 0, -330, "Wizard");
@@ -275,7 +276,7 @@ public static class Scenes
 		GameObject go = Make("BackgroundTile", parent, x, 0.6f, active: active);
 		go.AddComponent<SpriteRenderer>();
 		HorizontalScroll scroll = go.AddComponent<HorizontalScroll>();
-		scroll.RollSpeed = 0.05f;
+		scroll.RollSpeed = 0.2f;
 		scroll.EndX = 0;
 		scroll.CreateX = -1.44f;
 		scroll.DestroyX = 1.44f;

@@ -28,6 +28,8 @@ public static class Play
 		Engine.LoadScene(index);
 	}
 
+	public static string Output { get { return output.ToString(); } }
+
 	/// <summary>Runs player commands; returns what they printed.</summary>
 	public static string Do(string commands)
 	{
@@ -73,6 +75,12 @@ public static class Play
 	public static string[] Sprites(string path)
 	{
 		return Engine.Look().Split('\n').Where(l => l.StartsWith(path + " (")).Select(l => l.Substring(l.IndexOf(')') + 2)).ToArray();
+	}
+
+	/// <summary>The sprites of the digits (Num0, Num1, ...) under the path.</summary>
+	public static string Digits(string path)
+	{
+		return string.Join(" ", Sprites(path + "/Num0").Concat(Sprites(path + "/Num1")).Concat(Sprites(path + "/Num2")).Concat(Sprites(path + "/Num3")).Select(s => s.Split(' ')[0]));
 	}
 
 	/// <summary>Runs one of the spawner's own creation methods, as its coroutine would.</summary>
