@@ -192,7 +192,10 @@ public class GameTests
 	public void MoreGamesOpensTheStoreLink()
 	{
 		Play.Scene(1);
-		Assert.Contains("url: https://play.google.com/store/apps/dev?id=", Play.Do("click Menu; click MoreGame"));
+		Assert.Contains("url: https://play.google.com/store/apps/dev?id=YOUR_DEVELOPER_ID", Play.Do("click Menu; click MoreGame"));
+		Play.Do("click Play");
+		GameControl.Instance.GameOver();
+		Assert.Contains("url: https://play.google.com/store/apps/dev?id=DEVELOPER_ID", Play.Do("click Shop; click ShopMoreGame"));
 	}
 
 	[Fact]

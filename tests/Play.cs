@@ -77,10 +77,10 @@ public static class Play
 		return Engine.Look().Split('\n').Where(l => l.StartsWith(path + " (")).Select(l => l.Substring(l.IndexOf(')') + 2)).ToArray();
 	}
 
-	/// <summary>The sprites of the digits (Num0, Num1, ...) under the path.</summary>
-	public static string Digits(string path)
+	/// <summary>The sprites of the shown digits NAME0 to NAME4 under the path, joined by spaces.</summary>
+	public static string Digits(string path, string name = "Num")
 	{
-		return string.Join(" ", Sprites(path + "/Num0").Concat(Sprites(path + "/Num1")).Concat(Sprites(path + "/Num2")).Concat(Sprites(path + "/Num3")).Select(s => s.Split(' ')[0]));
+		return string.Join(" ", Enumerable.Range(0, 5).SelectMany(i => Sprites(path + "/" + name + i)).Select(s => s.Split(' ')[0]));
 	}
 
 	/// <summary>Runs one of the spawner's own creation methods, as its coroutine would.</summary>
