@@ -202,7 +202,7 @@ public static class Scenes
 		gold.VelocityY = 1.5f;
 		GameObject balloon = Sprite("Balloon", 1);
 		balloon.AddComponent<Animator>().enabled = false;
-		balloon.AddComponent<DistanceJoint2D>();
+		balloon.AddComponent<DistanceJoint2D>().distance = 0.3f;
 		balloon.AddComponent<Balloon>();
 		EnemyControl normal = Enemy("NormalEnemy0", balloon, particle, coin);
 		creator.NormalEnemys = new[] { normal.gameObject, Enemy("NormalEnemy1", normal), Enemy("NormalEnemy2", normal) };
