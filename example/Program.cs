@@ -34,7 +34,8 @@ public static class Program
 		}
 	}
 
-	static UnityEngine.Vector3 Point(string word)
+	/// <summary>A point written "x,y".</summary>
+	public static UnityEngine.Vector3 Point(string word)
 	{
 		string[] xy = word.Split(',');
 		return new UnityEngine.Vector3(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture), 0);

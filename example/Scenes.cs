@@ -2,7 +2,6 @@
 // prefabs the scripts instantiate (kept inactive). UI positions are in pixels, the game's in world units.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -129,7 +128,7 @@ public static class Scenes
 		{
 			string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length < 3) continue;
-			recognizer.Templates.Add(new PointCloudGestureTemplate { name = words[0], points = words.Skip(1).Select(Point).ToArray() });
+			recognizer.Templates.Add(new PointCloudGestureTemplate { name = words[0], points = words.Skip(1).Select(w => (Vector2)Program.Point(w)).ToArray() });
 		}
 
 		// The in-game score row, its three digits, and the fire wall.
@@ -238,12 +237,6 @@ public static class Scenes
 		bubblePar.AddComponent<Bubblepar>().Vspeed = 0.05f;
 		bubbleControl.ParticlePrefab = bubblePar;
 		creator.BubblePrefab = bubble;
-	}
-
-	static Vector2 Point(string word)
-	{
-		string[] xy = word.Split(',');
-		return new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
 	}
 
 	static UIPanel Panel(GameObject go, float alpha)

@@ -9,6 +9,7 @@ public class iTween : MonoBehaviour
 	public enum EaseType { linear }
 
 	Vector3[] path;
+	float length;
 	float time;
 	float elapsed;
 	string oncomplete;
@@ -28,13 +29,12 @@ public class iTween : MonoBehaviour
 			tween.path.CopyTo(path, 1);
 			tween.path = path;
 		}
+		for (int i = 1; i < tween.path.Length; i++) tween.length += Vector3.Distance(tween.path[i - 1], tween.path[i]);
 	}
 
 	void Update()
 	{
 		elapsed += Time.deltaTime;
-		float length = 0;
-		for (int i = 1; i < path.Length; i++) length += Vector3.Distance(path[i - 1], path[i]);
 		float along = length * Mathf.Clamp01(elapsed / time);
 		for (int i = 1; i < path.Length; i++)
 		{

@@ -66,7 +66,7 @@ public static class Play
 	public static string Stroke(string gesture, float x = 100, float y = 300, float size = 180)
 	{
 		string line = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "Gestures.txt")).First(l => l.StartsWith(gesture + " "));
-		Vector3[] corners = line.Split(' ').Skip(1).Select(w => w.Split(',')).Select(xy => new Vector3(x + size * float.Parse(xy[0], CultureInfo.InvariantCulture), y + size * float.Parse(xy[1], CultureInfo.InvariantCulture), 0)).ToArray();
+		Vector3[] corners = line.Split(' ').Skip(1).Select(Program.Point).Select(p => new Vector3(x, y, 0) + p * size).ToArray();
 		var points = Enumerable.Range(1, corners.Length - 1).SelectMany(i => Enumerable.Range(0, 6).Select(k => Vector3.Lerp(corners[i - 1], corners[i], k / 6f))).Append(corners.Last());
 		return "drag " + string.Join(" ", points.Select(p => string.Format(CultureInfo.InvariantCulture, "{0:0},{1:0}", p.x, p.y)));
 	}
