@@ -112,13 +112,6 @@ public class DisTinguish : MonoBehaviour {
 			Destroy(LinePoss.GetChild(i).gameObject);
 		}
 		PointNum.RemoveAt(0);
-		if(PointNum.Count>0){
-			for(int i=0;i<PointNum.Count;i++){
-				// Later strokes' counts are shifted down by the removed count to keep the queue
-				// aligned with the remaining children.
-				PointNum[i]=PointNum[i]-LineNum;
-			}
-		}
 	}
 
 	void _OnGesturedised(string name){

@@ -41,6 +41,11 @@ public class GameTests
 		Assert.Equal(0, Play.Count("LinePos/StrokeDot"));
 		Play.Do("click Menu; click Play; click Menu; drag 100,100 200,100 300,100");
 		Assert.Equal(0, Play.Count("LinePos/StrokeDot"));
+		Play.Do("click Play; drag 100,100 400,100; drag 100,300 110,300; wait 0.1; drag 100,500 300,500 100,500 300,500");
+		Assert.True(Play.Count("LinePos/StrokeDot") > 10);
+		Play.Do("wait 1");
+		Assert.Equal(0, Play.Count("LinePos/StrokeDot"));
+		Assert.Equal(GameState.Playing, GameControl.gamestate);
 	}
 
 	[Fact]
