@@ -91,6 +91,7 @@ public class PotionControl : MonoBehaviour {
                 currentindex = UnityEngine.Random.Range(3, length);
                 
             }
+            BallIndex[5 - life] = currentindex;
             renderer.color = GameControl.Instance.BalloonColors[currentindex];
             balloonanim.enabled = true;
             AnimatorStateInfo anim2;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -95,10 +96,13 @@ public class GameTests
 		Play.Scene(1);
 		Play.Do("wait 0.1");
 		Play.Spawn("CreatePotion");
+		var shapes = new HashSet<string>();
 		for (int i = 0; i < 5; i++)
 		{
 			Assert.NotNull(Play.Line("Potion"));
-			Play.Do(Play.Stroke(Play.Sprites("Potion/PotionBalloon")[0]) + "; wait 1.1");
+			string shape = Play.Sprites("Potion/PotionBalloon")[0];
+			Assert.True(shapes.Add(shape), shape + " shown again");
+			Play.Do(Play.Stroke(shape) + "; wait 1.1");
 		}
 		Assert.Null(Play.Line("Potion"));
 		Play.Spawn("CreatePotion");
