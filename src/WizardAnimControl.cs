@@ -143,11 +143,10 @@ public class WizardAnimControl: MonoBehaviour {
 				NextHeadPos = new Vector3(NextHeadPos.x * CastDir, NextHeadPos.y, 0);
 			}
             
-			// Adds this object's world position to each offset and assigns the result as the
-			// child's local position.
-			WizardBody.transform.localPosition = NextBodyPos + m_trans.position;
+			// The offsets are the children's local positions, so they follow this object.
+			WizardBody.transform.localPosition = NextBodyPos;
 			
-			WizardHead.transform.localPosition = NextHeadPos + m_trans.position;
+			WizardHead.transform.localPosition = NextHeadPos;
 			
 			
 			timer -= PerFrameTime;

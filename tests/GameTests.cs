@@ -168,6 +168,7 @@ public class GameTests
 		Play.Scene(1);
 		Play.Do("wait 1");
 		Assert.Matches("wizard_(0[6-9]|1[01]) ", Play.Shows("UIRoot/Wizard/Body"));
+		Assert.StartsWith("UIRoot/Wizard/Body (0.00, -330.00)", Play.Line("UIRoot/Wizard/Body"));
 		Play.Do("drag 200,200 210,200; wait 0.2");
 		Assert.Matches("wizard_(1[89]|2[0-3]) ", Play.Shows("UIRoot/Wizard/Body"));
 		Assert.Matches(@"^UIRoot/Wizard \(-?60\.00, -330\.00\)", Play.Line("UIRoot/Wizard"));
