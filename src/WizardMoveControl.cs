@@ -104,9 +104,10 @@ public class WizardMoveControl : MonoBehaviour {
 
 			yield return null;
 
-		}while(Mathf.Abs(m_trans.localPosition.x - TargetX) > 2);
+		}while(Mathf.Abs(m_trans.localPosition.x - TargetX) > 2 && (TargetX - m_trans.localPosition.x) * MoveDir.x > 0);
 
-		// The loop stops within 2 units of TargetX, then snaps there exactly and sets z to 0.
+		// The loop stops within 2 units of TargetX or once past it, then snaps there exactly and
+		// sets z to 0.
 		m_trans.localPosition = new Vector3(TargetX, m_trans.localPosition.y, 0);
 	}
 }

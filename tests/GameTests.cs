@@ -123,11 +123,14 @@ public class GameTests
 		Assert.Null(Play.Line("Bubble"));
 		Assert.Equal(0.5f, Time.timeScale);
 		Assert.NotNull(Play.Line("Blend"));
-		Play.Do("wait 5.8");
+		// A dodge that starts at half speed and ends at full speed still stops at its target.
+		Play.Do("wait 5.8; drag 200,200 210,200");
 		Assert.Equal(0.5f, Time.timeScale);
 		Play.Do("wait 0.3");
 		Assert.Equal(1, Time.timeScale);
 		Assert.Null(Play.Line("Blend"));
+		Play.Do("wait 1");
+		Assert.StartsWith("UIRoot/Wizard (-120.00, -330.00)", Play.Line("UIRoot/Wizard"));
 	}
 
 	[Fact]

@@ -20,6 +20,7 @@ public static class Play
 		PlayerPrefs.DeleteAll();
 		Config.Init();
 		Time.timeScale = 1;
+		Time.time = 0;
 		GameControl.gamestate = GameState.Playing;
 		Engine.quit = false;
 		Input.held = false;
