@@ -125,11 +125,12 @@ public class PotionControl : MonoBehaviour {
         return false;
     }
     /// <summary>
-    /// Called by iTween when the path ends; the balloon is removed even if not popped, and stays
-    /// subscribed to gestures.
+    /// Called by iTween when the path ends; the balloon is removed even if not popped, and its
+    /// gesture subscription with it.
     /// </summary>
     void MoveEnd()
     {
+        GameControl.Instance.Distinguish.OnGesturedised -= new DisTinguish.EventHandler(OnGesTureDown);
         Destroy(gameObject);
     }
 }

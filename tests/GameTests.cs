@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -110,6 +111,8 @@ public class GameTests
 		Assert.NotNull(Play.Line("Potion"));
 		Play.Do("wait 0.2");
 		Assert.Null(Play.Line("Potion"));
+		var gestured = (System.Delegate)typeof(DisTinguish).GetField("OnGesturedised", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(GameControl.Instance.Distinguish);
+		Assert.DoesNotContain(gestured.GetInvocationList(), handler => handler.Target is PotionControl);
 	}
 
 	[Fact]
