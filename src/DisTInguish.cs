@@ -67,10 +67,10 @@ public class DisTinguish : MonoBehaviour {
 					}else{
 						LineDir = (NextTouchPos-CurrentTouchPos).normalized;
 						Vector3 firstpoint = CurrentTouchPos+LineDir*PointWidth/2;
-						// Example: a gap of 3.5 widths puts dots from 0.5 to 3.0 widths along, so
+						// Example: a gap of 3.5 widths puts dots at 0.5, 1.5 and 2.5 widths along, so
 						// they touch without overlapping.
 						Vector3 lastpoint = CurrentTouchPos+LineDir*((Num-1)*PointWidth+PointWidth/2);
-						for(int i=0;i<Num;i++){
+						for(int i=0;i<=Num-1;i++){
 							CreatePos = Vector3.Lerp(firstpoint,lastpoint,i/(Num-1));
 							GameObject line = Instantiate(LinePrefab,CreatePos,Quaternion.identity) as GameObject;
 							line.transform.parent = LinePoss;

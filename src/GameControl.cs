@@ -219,9 +219,8 @@ public class GameControl : MonoBehaviour {
            name = name.Remove(0, length);
            string before = name[0].ToString();
            string upper = name[0].ToString().ToUpper();
-           // Replace changes every occurrence of the first character, not just the first one; with
-           // "abca" the result is "AbcA".
-           name = name.Replace(before, upper);
+           // Only the first character is upper-cased; "abca" gives "Abca".
+           name = upper + name.Substring(before.Length);
            IconNames[i] = name;
        }
    }

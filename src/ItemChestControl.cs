@@ -139,8 +139,8 @@ public class ItemChestControl : MonoBehaviour {
         Destroy(m_trans.GetChild(0).gameObject);
         //加分数
         GameControl.score++;
-        GameControl.Instance.ShowScore();
         GameControl.score += 20;
+        GameControl.Instance.ShowScore();
         yield return new WaitForSeconds(0.64f);
         Destroy(gameObject);
 
@@ -148,6 +148,7 @@ public class ItemChestControl : MonoBehaviour {
 
     IEnumerator bolt()
     {
+        GameControl.Instance.Distinguish.OnGesturedised -= GuestureDown;
         AudioManager.Instance.PlayEffectMusic("thunder", false, false, 1f);
         m_anim.SetBool("Thunder",true);
         yield return new WaitForSeconds(0.5f);

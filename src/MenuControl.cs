@@ -66,12 +66,25 @@ public class StartMenuControl : MonoBehaviour {
 			optionmenu.transform.FindChild("Audio").GetComponent<UISprite>().spriteName = "credits_sfx_on_button";
 		}else{
 			optionmenu.transform.FindChild("Audio").GetComponent<UISprite>().spriteName = "credits_sfx_off_button";
+
+			// The button states follow the saved setting, as AudioBtnDown sets them.
+			AudioBtn.normalSprite = "credits_sfx_off_button";
+
+			AudioBtn.hoverSprite = "credits_sfx_off_button";
+
+			AudioBtn.pressedSprite = "credits_sfx_off_button_pressed";
 		}
 
 		if(Config.__MUSIC__ > 0){
 			optionmenu.transform.FindChild("Music").GetComponent<UISprite>().spriteName = "credits_music_on_button";
 		}else{
 			optionmenu.transform.FindChild("Music").GetComponent<UISprite>().spriteName = "credits_music_off_button";
+
+			MusicBtn.normalSprite = "credits_music_off_button";
+
+			MusicBtn.hoverSprite = "credits_music_off_button";
+
+			MusicBtn.pressedSprite = "credits_music_off_button_pressed";
 		}
 	}
 
