@@ -276,13 +276,13 @@ public class GameControl : MonoBehaviour {
         if (gamestate!=GameState.GameOver)
         {
             Debug.Log("Score: " + score + "  Best Score:" + BestScore);
+            // Coins are saved on every game over; the shop's quit button saves them again after
+            // purchases.
+            PlayerPrefs.SetInt("Money", Money);
             if (score > BestScore)
             {
                 BestScore = score;
-                // Coins are saved only when a new best score is set on this path; the shop's quit
-                // button also saves them.
                 PlayerPrefs.SetInt("Score", BestScore);
-                PlayerPrefs.SetInt("Money", Money);
 
                 // Picks one of two new-best sounds with equal chance, since Range with ints
                 // excludes the upper bound.

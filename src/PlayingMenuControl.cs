@@ -77,8 +77,7 @@ public class PlayingMenuControl : MonoBehaviour {
     public void ShopQuitDown()
     {
         AudioManager.Instance.PlayEffectMusic("click_end", false, false, 1f);
-        // Saves coins spent or kept in the shop, since GameOver only saves them on a new best
-        // score.
+        // Saves coins spent or kept in the shop.
         PlayerPrefs.SetInt("Money", GameControl.Money);
         ShopMenuPanel.alpha = 0;
         ShopKeeper.SetActive(false);

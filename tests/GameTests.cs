@@ -70,6 +70,11 @@ public class GameTests
 		Assert.NotNull(Play.Line("Column"));
 		Assert.NotNull(Play.Line("LandFire"));
 		Assert.DoesNotContain("ad: ", said);
+		// A game over without a new best score still keeps the coins it earned.
+		Play.Do("click GameOverReplay; wait 1.1");
+		Play.Do(Play.Stroke(Play.Sprites("BalloonList/Balloon")[0]) + "; wait 15");
+		Assert.Equal(GameState.GameOver, GameControl.gamestate);
+		Assert.Equal(4, PlayerPrefs.GetInt("Money"));
 	}
 
 	[Fact]
