@@ -18,7 +18,7 @@ public class DisTinguish : MonoBehaviour {
 	float Timer;
 
 	public GameObject LinePrefab;
-	Transform LinePoss;
+	Transform LinePos;
 
 	Vector3 CreatePos;
 
@@ -32,7 +32,7 @@ public class DisTinguish : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		Timer = 0;
-		LinePoss = GameObject.FindGameObjectWithTag ("LinePos").transform;
+		LinePos = GameObject.FindGameObjectWithTag ("LinePos").transform;
 		PointWidth = LinePrefab.GetComponent<SpriteRenderer> ().bounds.size.x * 1;
 		PointNum = new List<int> ();
 
@@ -62,7 +62,7 @@ public class DisTinguish : MonoBehaviour {
 					if(Num<=1){
 						CreatePos = (NextTouchPos+CurrentTouchPos)*0.5f;
 						GameObject line = Instantiate(LinePrefab,CreatePos,Quaternion.identity) as GameObject;
-						line.transform.parent = LinePoss;
+						line.transform.parent = LinePos;
 						currentnum ++;
 					}else{
 						LineDir = (NextTouchPos-CurrentTouchPos).normalized;
@@ -73,7 +73,7 @@ public class DisTinguish : MonoBehaviour {
 						for(int i=0;i<=Num-1;i++){
 							CreatePos = Vector3.Lerp(firstpoint,lastpoint,i/(Num-1));
 							GameObject line = Instantiate(LinePrefab,CreatePos,Quaternion.identity) as GameObject;
-							line.transform.parent = LinePoss;
+							line.transform.parent = LinePos;
 							currentnum ++;
 						}
 					}
@@ -95,21 +95,21 @@ public class DisTinguish : MonoBehaviour {
 	}
 
 	void DestroyLinePoint(){
-		StartCoroutine ("DesTroyLine");
+		StartCoroutine ("DestroyLine");
 
 	}
 
 	/// <summary>
 	/// Strokes are queued in draw order, so the oldest stroke owns the first PointNum[0] children
-	/// of LinePoss.
+	/// of LinePos.
 	/// </summary>
-	IEnumerator DesTroyLine(){
+	IEnumerator DestroyLine(){
 		currentnum=0;
 		Timer=0;
 		yield return new WaitForSeconds(0.2f);
 		int LineNum = PointNum[0];
 		for (int i=0;i<LineNum;i++) {
-			Destroy(LinePoss.GetChild(i).gameObject);
+			Destroy(LinePos.GetChild(i).gameObject);
 		}
 		PointNum.RemoveAt(0);
 	}

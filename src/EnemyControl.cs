@@ -63,7 +63,7 @@ public class EnemyControl : MonoBehaviour {
 
 		// Unsubscribed both when struck and when destroyed, so a bolt is handled at most once per
 		// enemy.
-		GameControl.Instance.Bolt+=Thurnderstruck;
+		GameControl.Instance.Bolt+=Thunderstruck;
 	}
 
 	void Start(){
@@ -176,7 +176,7 @@ public class EnemyControl : MonoBehaviour {
 			Instantiate(MoneyPrefab,m_trans.position,Quaternion.identity);
 		}
 
-		GameControl.Instance.Bolt-=Thurnderstruck;
+		GameControl.Instance.Bolt-=Thunderstruck;
 		Destroy (gameObject);
 	}
 
@@ -237,10 +237,10 @@ public class EnemyControl : MonoBehaviour {
 	}
 
 
-	void Thurnderstruck(){
+	void Thunderstruck(){
 		m_anim.SetBool ("Thunder", true);
 		IsFalling = true;
-		GameControl.Instance.Bolt-=Thurnderstruck;
+		GameControl.Instance.Bolt-=Thunderstruck;
 		for(int i=0;i<Balloonobj.Count;i++){
 			Balloonobj[i].GetComponent<Balloon>().Pop();
 		}

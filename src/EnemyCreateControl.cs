@@ -67,12 +67,12 @@ public class EnemyCreateControl : MonoBehaviour {
 		else if(score >20)
 			num = 2;
 
-		int ballonNum = Random.Range (1, num + 1);
+		int balloonNum = Random.Range (1, num + 1);
 		float Xpos = Random.Range (-Xoffset, Xoffset);
 
 		Vector3 pos = CreatePos + Vector3.right * Xpos;
 		GameObject Enemy = Instantiate (NormalEnemys [index], pos, Quaternion.identity) as GameObject;
-		Enemy.GetComponent<EnemyControl> ().CreateBalloon (ballonNum, false, false);
+		Enemy.GetComponent<EnemyControl> ().CreateBalloon (balloonNum, false, false);
 		Enemy.GetComponent<EnemyControl> ().SetIndex (index);
 		Enemy.transform.parent = Enemylist.transform;
 		HasCreated = true;

@@ -33,7 +33,7 @@ public class ItemChestControl : MonoBehaviour {
     void Start()
     {
         // Subscription is dropped when the chest leaves the play area or opens.
-        GameControl.Instance.Distinguish.OnGesturedised += new DisTinguish.EventHandler(GuestureDown);
+        GameControl.Instance.Distinguish.OnGesturedised += new DisTinguish.EventHandler(GestureDown);
     }
     
     //Init Value
@@ -63,7 +63,7 @@ public class ItemChestControl : MonoBehaviour {
             //Item out of scene
             if ((Dir.x == 1 && m_trans.position.x >= 1.0f * 0.72f) || (Dir.x == -1 && m_trans.position.x <= -0.72f * 1.0f))
             {
-                GameControl.Instance.Distinguish.OnGesturedised -= GuestureDown;
+                GameControl.Instance.Distinguish.OnGesturedised -= GestureDown;
             }
             if (Mathf.Abs(m_trans.position.x) >= 1.0f)
             {
@@ -72,7 +72,7 @@ public class ItemChestControl : MonoBehaviour {
         }
 	}
     //响应绘制
-    void GuestureDown(string name)
+    void GestureDown(string name)
     {
         // With Life set to 1 the first correct gesture opens the chest; the reroll branch only
         // runs if Life starts higher.
@@ -121,7 +121,7 @@ public class ItemChestControl : MonoBehaviour {
     IEnumerator StartDestroy()
     {
         m_anim.SetBool("Dead",true);
-        GameControl.Instance.Distinguish.OnGesturedised -= GuestureDown;
+        GameControl.Instance.Distinguish.OnGesturedised -= GestureDown;
 
         for (int i = 0; i < GameControl.Instance.ItemChestBody.Length; i++)
         {
@@ -148,7 +148,7 @@ public class ItemChestControl : MonoBehaviour {
 
     IEnumerator bolt()
     {
-        GameControl.Instance.Distinguish.OnGesturedised -= GuestureDown;
+        GameControl.Instance.Distinguish.OnGesturedised -= GestureDown;
         AudioManager.Instance.PlayEffectMusic("thunder", false, false, 1f);
         m_anim.SetBool("Thunder",true);
         yield return new WaitForSeconds(0.5f);

@@ -48,10 +48,10 @@ public class PotionControl : MonoBehaviour {
         args.Add("oncomplete", "MoveEnd");
         args.Add("oncompletetarget", gameObject);
         iTween.MoveTo(gameObject, args);
-        GameControl.Instance.Distinguish.OnGesturedised += new DisTinguish.EventHandler(OnGesTureDown);
+        GameControl.Instance.Distinguish.OnGesturedised += new DisTinguish.EventHandler(OnGestureDown);
     }
 
-	void OnGesTureDown (string gesturename)
+	void OnGestureDown (string gesturename)
 	{
 		// The drawn gesture name must equal the balloon sprite's asset name.
 		if(gesturename==renderer.sprite.name)
@@ -65,7 +65,7 @@ public class PotionControl : MonoBehaviour {
     {
         
         // Unsubscribes during the pop animation so one gesture cannot count twice.
-        GameControl.Instance.Distinguish.OnGesturedised -= new DisTinguish.EventHandler(OnGesTureDown);
+        GameControl.Instance.Distinguish.OnGesturedised -= new DisTinguish.EventHandler(OnGestureDown);
         balloonanim.Play(Animator.StringToHash("BallPop"));
         renderer.color = GameControl.Instance.BalloonColors[currentindex];
         balloonanim.enabled = true;
@@ -86,7 +86,7 @@ public class PotionControl : MonoBehaviour {
             balloonanim.Play(Animator.StringToHash("BallPopReCreate"));
              // The new index is rerolled until it is not one of the sprites already shown.
              currentindex = UnityEngine.Random.Range(3, length);       
-            while (RePeat(currentindex))
+            while (Repeat(currentindex))
             {
                 currentindex = UnityEngine.Random.Range(3, length);
                 
@@ -106,14 +106,14 @@ public class PotionControl : MonoBehaviour {
             renderer.sprite = GameControl.Instance.BalloonSprites[currentindex];
             renderer.color = Color.white;
 
-            GameControl.Instance.Distinguish.OnGesturedised += new DisTinguish.EventHandler(OnGesTureDown);
+            GameControl.Instance.Distinguish.OnGesturedised += new DisTinguish.EventHandler(OnGestureDown);
         }
     }
 
     /// <summary>
     /// Checks only the filled slots, 0 to 4 - life.
     /// </summary>
-    private bool RePeat(int index)
+    private bool Repeat(int index)
     {
         for (int i = 0; i < 5 - life; i++)
         {
@@ -130,7 +130,7 @@ public class PotionControl : MonoBehaviour {
     /// </summary>
     void MoveEnd()
     {
-        GameControl.Instance.Distinguish.OnGesturedised -= new DisTinguish.EventHandler(OnGesTureDown);
+        GameControl.Instance.Distinguish.OnGesturedised -= new DisTinguish.EventHandler(OnGestureDown);
         Destroy(gameObject);
     }
 }
