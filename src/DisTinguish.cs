@@ -33,7 +33,7 @@ public class DisTinguish : MonoBehaviour {
 	void Start () {
 		Timer = 0;
 		LinePos = GameObject.FindGameObjectWithTag ("LinePos").transform;
-		PointWidth = LinePrefab.GetComponent<SpriteRenderer> ().bounds.size.x * 1;
+		PointWidth = LinePrefab.GetComponent<SpriteRenderer> ().bounds.size.x;
 		PointNum = new List<int> ();
 
 		// AddPointNum must run before DestroyLinePoint so the stroke's dot count is queued before

@@ -76,8 +76,7 @@ public class GameControl : MonoBehaviour {
         get {
             if (_Instance == null)
             {
-                GameObject temp = new GameObject("GameController");
-                _Instance =  temp.AddComponent<GameControl>();
+                _Instance =  new GameObject("GameController").AddComponent<GameControl>();
             }
             return _Instance;
         }
@@ -188,7 +187,7 @@ public class GameControl : MonoBehaviour {
         Money = PlayerPrefs.GetInt("Money", 0);
         for (int i = 0; i < ItemNames.Length; i++)
         {
-            if (PlayerPrefs.GetString(ItemNames[i].ToString()) == "true")
+            if (PlayerPrefs.GetString(ItemNames[i]) == "true")
             {
                 CanCreateItemIndex.Add(i);
                 // Assumes the shop's Owned array is at least as long as ItemNames.
@@ -215,12 +214,11 @@ public class GameControl : MonoBehaviour {
        IconNames = new string[Icons.Length];
        for (int i = 0; i < Icons.Length; i++)
        {
-           string name = Icons[i].name.ToString();
+           string name = Icons[i].name;
            name = name.Remove(0, length);
-           string before = name[0].ToString();
            string upper = name[0].ToString().ToUpper();
            // Only the first character is upper-cased; "abca" gives "Abca".
-           name = upper + name.Substring(before.Length);
+           name = upper + name.Substring(1);
            IconNames[i] = name;
        }
    }
@@ -323,8 +321,7 @@ public class GameControl : MonoBehaviour {
             // Counter starts at 1 and is incremented each game over, so with REMOVE_ADS at 0 an ad
             // is offered on every second game over: counts 2, 4, 6.
             int COUNT_SHOW_ADS = PlayerPrefs.GetInt("COUNT_SHOW_ADS",1);
-            int temp = COUNT_SHOW_ADS + 1;
-            PlayerPrefs.SetInt("COUNT_SHOW_ADS",temp);
+            PlayerPrefs.SetInt("COUNT_SHOW_ADS",COUNT_SHOW_ADS + 1);
             int remove_advertising =  PlayerPrefs.GetInt("REMOVE_ADS", 0);
             if ( Advertisement.IsReady("video") && remove_advertising == 0 && COUNT_SHOW_ADS%2 == 0)
             {

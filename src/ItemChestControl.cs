@@ -61,7 +61,7 @@ public class ItemChestControl : MonoBehaviour {
             m_trans.Translate(Dir * MoveSpeed * Time.deltaTime);
 
             //Item out of scene
-            if ((Dir.x == 1 && m_trans.position.x >= 1.0f * 0.72f) || (Dir.x == -1 && m_trans.position.x <= -0.72f * 1.0f))
+            if ((Dir.x == 1 && m_trans.position.x >= 0.72f) || (Dir.x == -1 && m_trans.position.x <= -0.72f))
             {
                 GameControl.Instance.Distinguish.OnGesturedised -= GestureDown;
             }

@@ -90,8 +90,7 @@ public class PlayingMenuControl : MonoBehaviour {
         AudioManager.Instance.PlayEffectMusic("click_start", false, false, 1f);
         Debug.Log("More Game Playing Menu Control");
         
-            string tempUrl = "https://play.google.com/store/apps/dev?id=YOUR_DEVELOPER_ID";
-            Application.OpenURL(tempUrl);
+            Application.OpenURL("https://play.google.com/store/apps/dev?id=YOUR_DEVELOPER_ID");
       
     }
 }

@@ -71,7 +71,7 @@ public class ShopControl : MonoBehaviour
 
 		// FrameRate must be above zero. With zero the frame time is infinite and the preview never
 		// leaves its first sprite.
-		PerFrameTime = 1f / (float)FrameRate;
+		PerFrameTime = 1f / FrameRate;
 
 		ItemBgSpriteNames = new string[]{"shop_vial_light_brown", 
 									     "shop_vial_blue",
@@ -293,9 +293,9 @@ public class ShopControl : MonoBehaviour
 			GameControl.Instance.CanCreateItemIndex.Add(Index);
 
 			// The purchase is stored under the item's name as the string "true".
-			PlayerPrefs.SetString(GameControl.Instance.ItemNames[Index].ToString(), "true");
+			PlayerPrefs.SetString(GameControl.Instance.ItemNames[Index], "true");
 
-			Debug.Log(PlayerPrefs.GetString(GameControl.Instance.ItemNames[Index].ToString()));
+			Debug.Log(PlayerPrefs.GetString(GameControl.Instance.ItemNames[Index]));
 			
 			GameControl.TotalMoneyUpdate();
 
@@ -364,9 +364,7 @@ public class ShopControl : MonoBehaviour
 
 		Debug.Log("More Game Shop Control");
 
-		string url = "https://play.google.com/store/apps/dev?id=DEVELOPER_ID";
-
-		Application.OpenURL(url);
+		Application.OpenURL("https://play.google.com/store/apps/dev?id=DEVELOPER_ID");
 	}
 
 }

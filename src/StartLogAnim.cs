@@ -142,7 +142,7 @@ public class StartLogAnim : MonoBehaviour {
 					if(NeedRotate){
 						// For example, currentdir Left (270) against target Right (90) rotates 180
 						// degrees around z.
-						m_trans.rotation = Quaternion.Euler(Vector3.forward * (int)(currentdir[currentframe] - targettdir));
+						m_trans.rotation = Quaternion.Euler(Vector3.forward * (currentdir[currentframe] - targettdir));
 					}
 
 					if(NeedTranslate){
@@ -177,7 +177,7 @@ public class StartLogAnim : MonoBehaviour {
 				}
 
 				if(NeedRotate){
-					m_trans.rotation = Quaternion.Euler(Vector3.forward * (int)(currentdir[currentframe] - targettdir));
+					m_trans.rotation = Quaternion.Euler(Vector3.forward * (currentdir[currentframe] - targettdir));
 				}
 
 				if(NeedTranslate){

@@ -38,7 +38,7 @@ public class fire : MonoBehaviour {
 		if(!OnFire)
 		{
 
-			FramePerTime = 1f / (float)FrameRate;
+			FramePerTime = 1f / FrameRate;
 			
 			timer = 0;
 			
@@ -115,7 +115,7 @@ public class fire : MonoBehaviour {
 
 	void GestureDown(string name){
 
-		if (name.PadLeft (2) == "02") {
+		if (name == "02") {
 						FireUp ();
 				} 
 		
