@@ -190,10 +190,10 @@ public class EnemyControl : MonoBehaviour {
 		// Dark enemies draw balloon sprites from indices 0 to 2, all others from 3 up to the end
 		// of the array.
 		int originindex = 3;
-		int currentindex = GameControl.Instance.BalloonSprites.Length;
+		int endindex = GameControl.Instance.BalloonSprites.Length;
 		if(Isdarkenemy){
 			originindex = 0;
-			currentindex = 3;
+			endindex = 3;
 		}
 		int index = 0;
 		for(int i =0;i<num;i++){
@@ -205,11 +205,11 @@ public class EnemyControl : MonoBehaviour {
 			balloonprefab.GetComponent<DistanceJoint2D> ().connectedBody = m_trans.rigidbody2D;
 			GameObject Balloon = Instantiate(balloonprefab,balloonpos,Quaternion.identity) as GameObject;
 			Balloonobj.Add(Balloon);
-			index = Random.Range(originindex,currentindex);
+			index = Random.Range(originindex,endindex);
 			// Rerolls until the sprite is unused by this enemy; more balloons than sprites in
 			// range would never end.
 			while(IndexRepeat(SpriteIndexs,index)){
-				index = Random.Range(originindex,currentindex);
+				index = Random.Range(originindex,endindex);
 			}
 			SpriteIndexs.Add(index);
 			Balloon.GetComponent<SpriteRenderer>().sprite = GameControl.Instance.BalloonSprites[index];

@@ -27,15 +27,15 @@ public class Enemyparticle : MonoBehaviour {
 		float angleSpeed = Random.Range(MinAngleSpeed,MaxAngleSpeed);
 		StartCoroutine(StartRotate(angleSpeed));
 		
-		int num = Random.Range(0,2);
-		float num1 = 1;
-		if(num==0)
-			num1 = -1;
+		int side = Random.Range(0,2);
+		float direction = 1;
+		if(side==0)
+			direction = -1;
 		// A random horizontal speed of up to half of Velocity, to the left or right.
-		float xSpeed = num1*Random.Range(0.0f,0.5f)*Velocity;
+		float xSpeed = direction*Random.Range(0.0f,0.5f)*Velocity;
 		StartCoroutine(StartMove(xSpeed));
-		float Num = Random.Range (0.85f, 1.0f);
-		m_rigid.velocity = new Vector2 (m_rigid.velocity.x, Velocity*Num);
+		float scale = Random.Range (0.85f, 1.0f);
+		m_rigid.velocity = new Vector2 (m_rigid.velocity.x, Velocity*scale);
 		m_rigid.gravityScale = 0.3f;
 
 

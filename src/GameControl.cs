@@ -383,20 +383,20 @@ public class GameControl : MonoBehaviour {
                 Values = new int[]{score};
             }
         Transform parent = GameObject.FindGameObjectWithTag("CurrentScore").transform;
-        GameObject prefab;
+        GameObject go;
         UISprite renderer;
         UIAtlas atlas = GameObject.FindGameObjectWithTag("ButtonAtlas").GetComponent<UIAtlas>();
          for (int i = 0; i < ScoreCount; i++)
          {
-            prefab= new GameObject("Num" + i.ToString());
-            renderer = prefab.AddComponent<UISprite>();
+            go= new GameObject("Num" + i.ToString());
+            renderer = go.AddComponent<UISprite>();
             renderer.atlas = atlas;
             renderer.spriteName = "font_score_large_" + Values[i].ToString();
             renderer.width = 53;
             renderer.height = 80;
-            prefab.transform.parent = parent;
-            prefab.transform.localPosition = Pos[i];
-            prefab.transform.localScale = new Vector3(1,1,1);
+            go.transform.parent = parent;
+            go.transform.localPosition = Pos[i];
+            go.transform.localScale = new Vector3(1,1,1);
          }
         
          //--------------------------------------//
@@ -440,16 +440,16 @@ public class GameControl : MonoBehaviour {
         parent = GameObject.FindGameObjectWithTag("BestScore").transform;
         for (int i = 0; i < ScoreCount; i++)
         {
-            prefab = new GameObject("Num" + i.ToString());
-            prefab.SetActive(true);
-            renderer = prefab.AddComponent<UISprite>();
+            go = new GameObject("Num" + i.ToString());
+            go.SetActive(true);
+            renderer = go.AddComponent<UISprite>();
             renderer.atlas = atlas;
             renderer.spriteName = "font_best_medium_" + Values[i].ToString();
             renderer.width = 25;
             renderer.height = 30;
-            prefab.transform.parent = parent;
-            prefab.transform.localPosition = Pos[i];
-            prefab.transform.localScale = new Vector3(1, 1, 1);
+            go.transform.parent = parent;
+            go.transform.localPosition = Pos[i];
+            go.transform.localScale = new Vector3(1, 1, 1);
         }
     }
 
@@ -524,11 +524,11 @@ public class GameControl : MonoBehaviour {
             Count++;
         }
         while (temp != 0);
-        int[] dank = new int[Count];
+        int[] digits = new int[Count];
         for (int i = 0; i < Count; i++)
         {
             // Digit i of the total; for 1234 and i = 1: (1234 % 1000) / 100 = 2.
-            dank[i] = (Money % (int)Mathf.Pow(10, Count - i)) / (int)Mathf.Pow(10, Count - i - 1);
+            digits[i] = (Money % (int)Mathf.Pow(10, Count - i)) / (int)Mathf.Pow(10, Count - i - 1);
         }
         
 
@@ -552,7 +552,7 @@ public class GameControl : MonoBehaviour {
             GameObject go = new GameObject("Num" + i.ToString());
             UISprite renderer = go.AddComponent<UISprite>();
             renderer.atlas = atlas;
-            renderer.spriteName = "coint_font_" + dank[i].ToString();
+            renderer.spriteName = "coint_font_" + digits[i].ToString();
             renderer.width = 12;
             renderer.height = 19;
             go.transform.parent = parent;

@@ -187,11 +187,11 @@ public class ShopControl : MonoBehaviour
 
 			for(int i = 0; i < deltacount; i++)
 			{
-				GameObject id = MoneyList.GetChild(Counts[lastindex] + i).gameObject;
+				GameObject slot = MoneyList.GetChild(Counts[lastindex] + i).gameObject;
 
-				id.GetComponent<UISprite>().spriteName = "coint_font_" + 0;
+				slot.GetComponent<UISprite>().spriteName = "coint_font_" + 0;
 
-				id.SetActive(true);
+				slot.SetActive(true);
 			}
 
 		}else if(Counts[Index] < Counts[lastindex])
@@ -200,9 +200,9 @@ public class ShopControl : MonoBehaviour
 			
 			for(int i = 0; i < deltacount; i++)
 			{
-				GameObject id = MoneyList.GetChild(Counts[Index] + i).gameObject;
+				GameObject slot = MoneyList.GetChild(Counts[Index] + i).gameObject;
 				
-				id.SetActive(false);
+				slot.SetActive(false);
 			}
 		}
 
