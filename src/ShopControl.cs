@@ -56,8 +56,8 @@ public class ShopControl : MonoBehaviour
 
 		Owned = new bool[PreViewAtlas.Length];
 
-		for(int i = PreViewAtlas.Length, j = 0; j < i; j++){
-			Owned[j] = false;
+		for(int i = 0; i < PreViewAtlas.Length; i++){
+			Owned[i] = false;
 		}
 
 		ButtonAtlas = GameObject.FindGameObjectWithTag("ButtonAtlas").GetComponent<UIAtlas>();
